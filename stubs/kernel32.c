@@ -47,7 +47,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
         if ((k = line(p, e, &s, &n, &v, &ve)) == 1) in = same(s, n, section);
         if (k != 2 || !in || !same(s, n, key)) v = NULL;
     }
-    if (!v) v = (char *)def, ve = v + strlen(v);
+    if (!v) v = (char *)(def ? def : ""), ve = v + strlen(v);
     k = ve - v < size ? ve - v : size - 1;
     memcpy(buf, v, k);
     buf[k] = 0;
