@@ -39,15 +39,15 @@ static int line(char *p, char *e, char **s, char **n, char **v, char **ve)
 
 int GetPrivateProfileString(const char *section, const char *key, const char *def, char *buf, int size, const char *path)
 {
-    char *d = load(path), *p = d, *e, *s, *n, *v = NULL, *ve;
+    char *d = load(path), *p = d, *e, *s, *n, *v, *ve;
     int in = 0, k;
-    for (; *p && !v; p = *e ? e + 1 : e)
+    for (; *p; p = *e ? e + 1 : e)
     {
         e = p + strcspn(p, "\n");
         if ((k = line(p, e, &s, &n, &v, &ve)) == 1) in = same(s, n, section);
-        if (k != 2 || !in || !same(s, n, key)) v = NULL;
+        if (k == 2 && in && same(s, n, key)) break;
     }
-    if (!v) v = (char *)(def ? def : ""), ve = v + strlen(v);
+    if (!*p) v = (char *)(def ? def : ""), ve = v + strlen(v);
     k = ve - v < size ? ve - v : size - 1;
     memcpy(buf, v, k);
     buf[k] = 0;
@@ -59,7 +59,7 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
 {
     char *d = load(path), *p = d, *e, *s, *n, *v, *ve;
     FILE *f = fopen(path, "wb");
-    int in = 0, done = !key || !val, k;
+    int in = 0, done = !section || !key || !val, k;
     for (; f && *p; p = *e ? e + 1 : e)
     {
         e = p + strcspn(p, "\n");

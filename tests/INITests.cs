@@ -36,6 +36,8 @@ namespace ScaleTestDemo.Tests
             ini.WriteValue("s", null, null);
             Assert.Equal("", ini.ReadValue("s", "b"));
             Assert.Equal("3", ini.ReadValue("t", "c"));
+            ini.WriteValue(null, "k", "v");
+            Assert.DoesNotContain("k=v", File.ReadAllText(path));
         }
 
         [Fact]
