@@ -64,7 +64,7 @@ namespace ScaleTestDemo
             string encoding = "utf-8";
             // The empty default makes a missing entry copy 0 bytes and read back as an empty
             // string. Values over 1023 bytes are cut short.
-            int i = GetPrivateProfileString(getBytes(section, encoding), getBytes(key, encoding), getBytes("", encoding), temp, 1024, sPath);
+            int i = GetPrivateProfileString(getBytes(section, encoding), getBytes(key, encoding), getBytes("", encoding), temp, temp.Length, sPath);
 
 
             // Only the i bytes copied are decoded.
